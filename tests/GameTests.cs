@@ -12,7 +12,7 @@ using Object = UnityEngine.Object;
 // One class, so the tests run one at a time: the engine's state is static.
 public class GameTests
 {
-	static StringWriter Console()
+	static StringWriter CaptureConsole()
 	{
 		StringWriter console = new StringWriter();
 		System.Console.SetOut(console);
@@ -132,7 +132,7 @@ public class GameTests
 		Program.Level();
 		int raised = 0;
 		GameEvents.OnGameComplete = (sender, e) => raised++;
-		StringWriter console = Console();
+		StringWriter console = CaptureConsole();
 		Treasure treasure = Object.FindObjectOfType<Treasure>();
 		LevelScript level = Object.FindObjectOfType<LevelScript>();
 		treasure.TreasureHealth = 0;
@@ -190,7 +190,7 @@ public class GameTests
 	[Fact]
 	public void LevelBackAndPrivacyButtons()
 	{
-		StringWriter console = Console();
+		StringWriter console = CaptureConsole();
 		MainMenu menu = OpenMenu();
 		menu.Menu.gameObject.SetActive(false);
 		menu.LevelSelection.gameObject.SetActive(true);
