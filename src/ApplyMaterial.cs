@@ -25,7 +25,7 @@ public class ApplyMaterial : MonoBehaviour
             r = r + r;
             if (Isrot)
             {
-                transform.GetChild(i).transform.localEulerAngles = new Vector3(r.x, r.y, r.z);
+                transform.GetChild(i).transform.localEulerAngles = r;
             }
 
             // Drawn even when scale is off; x and z scale independently by 0.5 to 1.3.

@@ -96,7 +96,7 @@ public class RotateScript : MonoBehaviour
                   FinalRotation.x = StartRotation.x + Mathf.Sin(Time.timeSinceLevelLoad * RotationFrequency.x) * Speed.x;
                   FinalRotation.y = StartRotation.y + Mathf.Sin(Time.timeSinceLevelLoad * RotationFrequency.y) * Speed.y;
                   FinalRotation.z = StartRotation.z + Mathf.Sin(Time.timeSinceLevelLoad * RotationFrequency.z) * Speed.z;
-                  this.transform.localEulerAngles = new Vector3(FinalRotation.x, FinalRotation.y, FinalRotation.z);
+                  this.transform.localEulerAngles = FinalRotation;
                   break;
 
             case RoataionType.RandomSpeed :

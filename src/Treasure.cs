@@ -33,7 +33,7 @@ public class Treasure : MonoBehaviour
 
 	IEnumerator FinalAct()
 	{
-		((Renderer)FindObjectOfType<LevelScript> ().ringMaterials [FindObjectOfType<LevelScript> ().ringMaterials.Length - 1]).material.color = Color.white;
+		FindObjectOfType<LevelScript> ().ringMaterials [FindObjectOfType<LevelScript> ().ringMaterials.Length - 1].material.color = Color.white;
 
 		LeanTween.moveLocalY (this.gameObject, transform.localPosition.y+10, 1);
 		yield return new WaitForSeconds (1);
