@@ -6,7 +6,7 @@ public class ApplyMaterial : MonoBehaviour
 
     public bool Isrot;
     public Vector3 r;
-    bool f;
+    bool second;
 
     public bool applymesh;
     public bool scale;
@@ -17,9 +17,9 @@ public class ApplyMaterial : MonoBehaviour
         for (int i = 1; i < transform.childCount; i++)
         {
             // Toggling from false gives Mats[1], Mats[0], Mats[1]...; Mats needs two entries.
-            f = !f;
-            int a = f ? 1 : 0;
-            transform.GetChild(i).GetComponent<MeshRenderer>().material = Mats[a];
+            second = !second;
+            int matIndex = second ? 1 : 0;
+            transform.GetChild(i).GetComponent<MeshRenderer>().material = Mats[matIndex];
 
             // Doubles r each child: r=(0,10,0) gives 20, 40, 80 degrees.
             r = r + r;
@@ -30,12 +30,12 @@ public class ApplyMaterial : MonoBehaviour
 
             // Drawn even when scale is off; x and z scale independently by 0.5 to 1.3.
             var xs = Random.Range(0.5f, 1.3f);
-            var xc = Random.Range(0.5f, 1.3f);
+            var zs = Random.Range(0.5f, 1.3f);
 
             if (scale)
             {
                 var getscale = transform.GetChild(i).transform.localScale;
-                transform.GetChild(i).transform.localScale = new Vector3(getscale.x * xs, getscale.y, getscale.z * xc);
+                transform.GetChild(i).transform.localScale = new Vector3(getscale.x * xs, getscale.y, getscale.z * zs);
             }
 
         }
