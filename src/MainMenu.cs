@@ -75,8 +75,8 @@ public class MainMenu : MonoBehaviour
     public void LevelPlay()
     {
         // Needs the clicked object to be a level button renamed in Start, or int.Parse throws.
-        string obj = EventSystem.current.currentSelectedGameObject.name;
-        string name = "Level" + Common.GameDataManager.instance.levelData[int.Parse(obj)];
+        string buttonName = EventSystem.current.currentSelectedGameObject.name;
+        string name = "Level" + Common.GameDataManager.instance.levelData[int.Parse(buttonName)];
         SceneManager.LoadScene(name);
     }
 
